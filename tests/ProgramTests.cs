@@ -37,11 +37,10 @@ namespace SqlApp.Tests
         public void FailedConnectionPrintsErrorAndCloses()
         {
             string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-            foreach (string file in Directory.GetFiles(AppContext.BaseDirectory, "*", SearchOption.AllDirectories))
+            Directory.CreateDirectory(folder);
+            foreach (string file in Directory.GetFiles(AppContext.BaseDirectory))
             {
-                string copy = Path.Combine(folder, Path.GetRelativePath(AppContext.BaseDirectory, file));
-                Directory.CreateDirectory(Path.GetDirectoryName(copy));
-                File.Copy(file, copy);
+                File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
             }
             string config = Path.Combine(folder, "SqlApp.dll.config");
             File.WriteAllText(config, File.ReadAllText(config).Replace("server=localhost;", "server=localhost;port=1;"));
